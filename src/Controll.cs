@@ -59,6 +59,12 @@ public class Controll : MonoBehaviour
 
         if (!bot) {
             SetCharStats ();
+            GameObject w = Instantiate (GameObject.Find ("_WeaponCollector").GetComponent<WeaponCollector> ().Weapons [int.Parse (PlayerPrefs.GetString (PlayerPrefs.GetString ("weapon")).Split (';') [0])], transform.position, transform.rotation);
+            w.AddComponent<AdditionalStats> ();
+            SetWeapon (w);
+            w.GetComponent<DistanceJoint2D> ().connectedBody = rb2D;
+            w.GetComponent<DistanceJoint2D> ().enabled = true;
+            w.GetComponent<WeaponMain> ().SetPlayer (gameObject);
         }
     }
     public void StartFight ()

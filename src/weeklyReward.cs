@@ -64,6 +64,7 @@ public class weeklyReward : MonoBehaviour {
     	    chest.GetComponent<ChestAnimOpen>().chestType=-100-day;
 		}else{
 			GameObject obj=Instantiate(this.dailyReward,this.transform.position,this.transform.rotation);
+			obj.name="DailyReward";
     	    obj.GetComponent<GetResources>().DailyReward();
 		}
 
