@@ -12,10 +12,12 @@ public class Host
 {
     readonly Dictionary<string, PointerEventData> drags = new Dictionary<string, PointerEventData>();
 
-    public Host(Action<string> output)
+    // contactUs: the Android activity's answer to ContactUsControl.
+    public Host(Action<string> output, bool contactUs = false)
     {
         Engine.Reset();
         Engine.Output = output;
+        Engine.ContactUsControl = contactUs;
         Scenes.RegisterAll();
         Engine.LoadScene(0);
         Engine.Step();
@@ -108,7 +110,7 @@ public class Host
             case "send":
                 if ((go = Active(w[1])) == null) return;
                 if (w.Length > 3) go.SendMessage(w[2], string.Join(" ", w, 3, w.Length - 3));
-                else go.SendMessage(w[2]);
+                else if (!CallWithCallback(go, w[2])) go.SendMessage(w[2]);
                 return;
             case "hit":
                 GameObject a = Active(w[1]), b = Active(w[2]);
@@ -133,6 +135,22 @@ public class Host
                 Engine.Output("error: unknown command " + cmd);
                 return;
         }
+    }
+
+    // A public method that only takes a callback (AndroidInterface.PlayAd) gets one that prints
+    // a line when it runs, as the host's caller.
+    static bool CallWithCallback(GameObject go, string method)
+    {
+        foreach (MonoBehaviour m in go.GetComponents<MonoBehaviour>())
+        {
+            Type type = m.GetType();
+            if (type.GetMethod(method, Type.EmptyTypes) != null) return false;
+            System.Reflection.MethodInfo call = type.GetMethod(method, new[] { typeof(Action) });
+            if (call == null) continue;
+            call.Invoke(m, new object[] { (Action)(() => Engine.Output("log: " + method + " callback")) });
+            return true;
+        }
+        return false;
     }
 
     // Pointer events go to the pressed object or the nearest parent that handles them.

@@ -24,7 +24,8 @@ public static partial class Scenes
     // The CN Controls sample: a character moved by the on-screen joystick or d-pad.
     static void Controls()
     {
-        Build.Camera();
+        // Tilted like a third-person camera, so the vertical axis moves the character forward.
+        Build.Camera().transform.rotation = Quaternion.Euler(30, 0, 0);
         GameObject player = Build.Obj("Player");
         player.AddComponent<CharacterController>();
         player.AddComponent<ThidPersonExampleController>();

@@ -10,11 +10,15 @@ public class Play
     public readonly List<string> Lines = new List<string>();
     readonly Host host;
 
-    public Play(params string[] commands)
+    public Play(params string[] commands) : this(false, commands) { }
+
+    public Play(bool contactUs, params string[] commands)
     {
-        host = new Host(Lines.Add);
+        host = new Host(Lines.Add, contactUs);
         Do(commands);
     }
+
+    public int Count(string line) { return Lines.Count(l => l == line); }
 
     public Play Do(params string[] commands)
     {
