@@ -52,6 +52,7 @@ public class weeklyReward : MonoBehaviour {
 		if(day>7){GameObject.Find("d7").GetComponent<SpriteRenderer>().color=new Color(1f,1f,0f);}
 		if(day>8){GameObject.Find("d8").GetComponent<SpriteRenderer>().color=new Color(1f,1f,0f);}
 		if(day>9){GameObject.Find("d9").GetComponent<SpriteRenderer>().color=new Color(1f,1f,0f);}
+		if(day>10){GameObject.Find("d10").GetComponent<SpriteRenderer>().color=new Color(1f,1f,0f);}
 		GameObject.Find("d"+day).GetComponent<SpriteRenderer>().color=new Color(0,1f,0);
 		GameObject.Find("daySelecter").transform.position=GameObject.Find("d"+day).transform.position;
 	}

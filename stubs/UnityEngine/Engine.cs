@@ -253,6 +253,13 @@ namespace UnityEngine
         internal static void ComponentAdded(Component c)
         {
             if (!(c is MonoBehaviour b)) return;
+            // Unity's serializer gives a script's public strings and arrays empty values, not null.
+            foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+            {
+                if (f.GetValue(c) != null || f.IsInitOnly) continue;
+                if (f.FieldType == typeof(string)) f.SetValue(c, "");
+                else if (f.FieldType.IsArray) f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+            }
             behaviours.Add(b);
             if (!building && !c.gameObject.isPrefab && c.gameObject.activeInHierarchy) Wake(b);
         }
