@@ -13,7 +13,7 @@ public class Menu : MonoBehaviour
     public string itemOne;
     public int lastItem;
 
-    string selectedItem;
+    string selectedItem = "";
     string weapon;
 
     public GameObject itemPrefab;

@@ -185,17 +185,22 @@ namespace UnityEngine
                 timedDestroys.Remove(kv);
                 destroyQueue.Add(kv.Value);
             }
-            while (destroyQueue.Count > 0)
-            {
-                Object o = destroyQueue[0];
-                destroyQueue.RemoveAt(0);
-                DestroyNow(o);
-            }
+            FlushDestroys();
             if (pendingScene != null)
             {
                 object scene = pendingScene;
                 pendingScene = null;
                 DoLoad(scene);
+            }
+        }
+
+        static void FlushDestroys()
+        {
+            while (destroyQueue.Count > 0)
+            {
+                Object o = destroyQueue[0];
+                destroyQueue.RemoveAt(0);
+                DestroyNow(o);
             }
         }
 
@@ -211,6 +216,8 @@ namespace UnityEngine
             try { scenes[index].Value(); }
             finally { building = false; }
             foreach (GameObject go in roots.ToArray()) AwakeTree(go);
+            // What Awake destroyed while the scene loaded is gone before any Start, as in Unity.
+            FlushDestroys();
         }
 
         // ---- objects ----

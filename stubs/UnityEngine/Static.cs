@@ -53,11 +53,11 @@ namespace UnityEngine
         static readonly Dictionary<string, object> values = new Dictionary<string, object>();
 
         public static int GetInt(string key) { return GetInt(key, 0); }
-        public static int GetInt(string key, int defaultValue) { object v; return values.TryGetValue(key, out v) && v is int i ? i : defaultValue; }
+        public static int GetInt(string key, int defaultValue) { object v; return values.TryGetValue(key ?? "", out v) && v is int i ? i : defaultValue; }
         public static float GetFloat(string key) { return GetFloat(key, 0); }
-        public static float GetFloat(string key, float defaultValue) { object v; return values.TryGetValue(key, out v) && v is float f ? f : defaultValue; }
+        public static float GetFloat(string key, float defaultValue) { object v; return values.TryGetValue(key ?? "", out v) && v is float f ? f : defaultValue; }
         public static string GetString(string key) { return GetString(key, ""); }
-        public static string GetString(string key, string defaultValue) { object v; return values.TryGetValue(key, out v) && v is string s ? s : defaultValue; }
+        public static string GetString(string key, string defaultValue) { object v; return values.TryGetValue(key ?? "", out v) && v is string s ? s : defaultValue; }
         public static void SetInt(string key, int value) { values[key] = value; }
         public static void SetFloat(string key, float value) { values[key] = value; }
         public static void SetString(string key, string value) { values[key] = value; }
