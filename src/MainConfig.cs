@@ -183,7 +183,7 @@ public class MainConfig : MonoBehaviour
                     }
                     if(hit.collider.name == "b_restart")
                     {
-
+                        Time.timeScale = 1;
                         Application.LoadLevel(Application.loadedLevel);
                     }
                     if(hit.collider.name == "b_receive2")

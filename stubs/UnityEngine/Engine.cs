@@ -61,7 +61,7 @@ namespace UnityEngine
             pendingScene = null; fixedAccumulator = 0; building = false;
             PlayerPrefs.DeleteAll();
             Time.Reset();
-            Input.EndFrame();
+            Input.EndFrame(true);
             AudioListener.volume = 1;
             Physics.gravity = new Vector3(0, -9.81f, 0);
             ContactUsControl = false;
@@ -80,8 +80,10 @@ namespace UnityEngine
             Time.frameCount++;
             Live(); // runs Start for behaviours that are new since the last frame
             fixedAccumulator += Time.frameDelta;
+            bool fixedStep = false;
             while (fixedAccumulator >= Time.fixedDeltaTime - 1e-6f)
             {
+                fixedStep = true;
                 fixedAccumulator -= Time.fixedDeltaTime;
                 Time.inFixed = true;
                 foreach (MonoBehaviour b in Live()) Call(b, "FixedUpdate");
@@ -93,7 +95,7 @@ namespace UnityEngine
             RunInvokes();
             foreach (MonoBehaviour b in Live()) Call(b, "LateUpdate");
             EndOfFrame();
-            Input.EndFrame();
+            Input.EndFrame(fixedStep);
         }
 
         // Behaviours that get messages now; Start runs before a behaviour's first message.

@@ -41,9 +41,10 @@ namespace UnityEngine
         // Host side: a button pressed this frame (held while pressed), a key down this frame.
         public static void PressMouse(int button) { down[button] = true; held[button] = true; }
         public static void PressKey(KeyCode key) { keysDown.Add(key); }
-        internal static void EndFrame()
+        // A held button is released only once a fixed step has seen it (FixedUpdate reads it too).
+        internal static void EndFrame(bool fixedStepRan)
         {
-            for (int i = 0; i < down.Length; i++) { down[i] = false; held[i] = false; }
+            for (int i = 0; i < down.Length; i++) { down[i] = false; held[i] = held[i] && !fixedStepRan; }
             keysDown.Clear();
         }
     }
