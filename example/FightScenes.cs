@@ -63,9 +63,9 @@ public static partial class Scenes
             else
             {
                 // Story up to 16 and training: tuned in the inspector, armed in the scene.
-                b.Difficult = story ? Mathf.Min(10, (n - 1) * 2 / 3) : 0;
+                b.Difficult = story ? System.Math.Min(10, (n - 1) * 2 / 3) : 0;
                 b.skinNum = story ? n % Common.SkinCount : 0;
-                Hold(bot, wc.Weapons[story ? Mathf.Min(n + 1, 14) : 0]);
+                Hold(bot, wc.Weapons[story ? System.Math.Min(n + 1, 14) : 0]);
             }
         }
         // Loose weapons: many in the no-weapon arenas, one spare elsewhere.

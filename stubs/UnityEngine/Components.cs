@@ -10,9 +10,7 @@ namespace UnityEngine
     {
         public Vector2 velocity;
         public float drag;
-        public float angularDrag;
         public float mass = 1;
-        public float gravityScale = 1;
         public bool isKinematic;
         public Vector2 position { get { return transform.position; } set { transform.position = new Vector3(value.x, value.y, transform.position.z); } }
 
@@ -27,7 +25,6 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         public Vector2 offset;
-        public bool isTrigger;
         internal virtual Vector2 Size { get { return Vector2.one; } }
 
         // The box around the object in world units, scaled by the object's scale.
@@ -45,20 +42,12 @@ namespace UnityEngine
         internal override Vector2 Size { get { return size; } }
     }
 
-    public class CircleCollider2D : Collider2D
-    {
-        public float radius = 0.5f;
-        internal override Vector2 Size { get { return new Vector2(radius * 2, radius * 2); } }
-    }
-
     public class Joint2D : Behaviour
     {
         public Rigidbody2D connectedBody;
     }
-    public class DistanceJoint2D : Joint2D
-    {
-        public float distance = 1;
-    }
+
+    public class DistanceJoint2D : Joint2D { }
     public class HingeJoint2D : Joint2D { }
 
     public class Collision2D
@@ -67,11 +56,9 @@ namespace UnityEngine
         {
             gameObject = other;
             collider = other.GetComponent<Collider2D>();
-            rigidbody = other.GetComponent<Rigidbody2D>();
         }
         public GameObject gameObject { get; private set; }
         public Collider2D collider { get; private set; }
-        public Rigidbody2D rigidbody { get; private set; }
         public Transform transform { get { return gameObject.transform; } }
     }
 
@@ -79,7 +66,6 @@ namespace UnityEngine
     {
         public Collider2D collider { get; internal set; }
         public Transform transform { get { return collider != null ? collider.transform : null; } }
-        public Vector2 point { get; internal set; }
         public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
     }
 
@@ -92,7 +78,8 @@ namespace UnityEngine
             foreach (GameObject go in Engine.SceneObjects(false))
                 foreach (Collider2D c in go.GetComponents<Collider2D>())
                     if (c.enabled && c.Contains(point) && (best == null || c.transform.position.z < best.transform.position.z)) best = c;
-            return new RaycastHit2D { collider = best, point = point };
+
+            return new RaycastHit2D { collider = best };
         }
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) { return At(origin); }
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance) { return At(origin); }
@@ -110,17 +97,15 @@ namespace UnityEngine
     }
 
     public class Texture : Object { }
-    public class Texture2D : Texture { }
 
     public class Sprite : Object
     {
-        public Texture2D texture = new Texture2D();
+        public Texture texture = new Texture();
     }
 
     public class Material : Object
     {
         public Texture mainTexture;
-        public Color color = Color.white;
     }
 
     public class Renderer : Component
@@ -154,9 +139,7 @@ namespace UnityEngine
     {
         public float pitch = 1;
         public float volume = 1;
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
+        public void Play() { }
     }
 
     public static class AudioListener

@@ -175,9 +175,7 @@ namespace UnityEngine
             Advance(r);
             return new Coroutine();
         }
-        internal static void StopCoroutines(MonoBehaviour owner) { routines.RemoveAll(r => r.owner == (object)owner); }
         internal static void AddInvoke(MonoBehaviour b, string method, float delay) { invokes.Add(new Invocation { target = b, method = method, time = Time.time + delay }); }
-        internal static void CancelInvoke(MonoBehaviour b) { invokes.RemoveAll(i => i.target == (object)b); }
 
         static void EndOfFrame()
         {
@@ -435,7 +433,6 @@ namespace UnityEngine
             GameObject src = t.gameObject;
             GameObject go = new GameObject(src.name, false);
             go.tag = src.tag;
-            go.layer = src.layer;
             go.activeFlag = src.activeFlag;
             if (t is RectTransform srt) RectTransform.Replace(go).sizeDelta = srt.sizeDelta;
             go.transform.localPosition = t.localPosition;

@@ -58,7 +58,6 @@ namespace UnityEngine
         string tagName = "Untagged";
 
         public Transform transform { get; internal set; }
-        public int layer;
         public string tag { get { return tagName; } set { tagName = value; } }
         public GameObject gameObject { get { return this; } }
 
@@ -87,7 +86,6 @@ namespace UnityEngine
             activeFlag = value;
             Engine.ActiveChanged(this, was);
         }
-        public bool CompareTag(string t) { return tagName == t; }
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
         public Component AddComponent(Type type)
@@ -137,11 +135,6 @@ namespace UnityEngine
             foreach (GameObject go in Engine.SceneObjects(false)) if (go.tag == tag) list.Add(go);
             return list.ToArray();
         }
-        public static GameObject FindWithTag(string tag)
-        {
-            GameObject[] all = FindGameObjectsWithTag(tag);
-            return all.Length > 0 ? all[0] : null;
-        }
     }
 
     public class Component : Object
@@ -150,7 +143,6 @@ namespace UnityEngine
         public Transform transform { get { return gameObject.transform; } }
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
         public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
-        public bool CompareTag(string t) { return gameObject.CompareTag(t); }
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
         public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
         public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
@@ -181,10 +173,7 @@ namespace UnityEngine
         internal bool awoken, started, onEnableSent;
 
         public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time); }
-        public void CancelInvoke() { Engine.CancelInvoke(this); }
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
-        public void StopAllCoroutines() { Engine.StopCoroutines(this); }
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public sealed class Coroutine { internal Coroutine() { } }
@@ -199,9 +188,6 @@ namespace UnityEngine
 
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class HideInInspector : Attribute { }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class SerializeField : Attribute { }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute

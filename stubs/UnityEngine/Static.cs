@@ -16,15 +16,12 @@ namespace UnityEngine
         public static float time { get; internal set; }
         public static int frameCount { get; internal set; }
         public static float deltaTime { get { return inFixed ? fixedDeltaTime : frameDelta; } }
-        public static float unscaledDeltaTime { get { return Engine.FrameTime; } }
         internal static void Reset() { time = 0; frameCount = 0; frameDelta = 0; timeScale = 1; inFixed = false; }
     }
 
     public enum KeyCode
     {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        UpArrow = 273, DownArrow, RightArrow, LeftArrow
+        None = 0, Backspace = 8, Escape = 27
     }
 
     public static class Input
@@ -55,32 +52,24 @@ namespace UnityEngine
 
         public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int defaultValue) { object v; return values.TryGetValue(key ?? "", out v) && v is int i ? i : defaultValue; }
-        public static float GetFloat(string key) { return GetFloat(key, 0); }
-        public static float GetFloat(string key, float defaultValue) { object v; return values.TryGetValue(key ?? "", out v) && v is float f ? f : defaultValue; }
         public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue) { object v; return values.TryGetValue(key ?? "", out v) && v is string s ? s : defaultValue; }
         public static void SetInt(string key, int value) { values[key] = value; }
-        public static void SetFloat(string key, float value) { values[key] = value; }
         public static void SetString(string key, string value) { values[key] = value; }
-        public static bool HasKey(string key) { return values.ContainsKey(key); }
-        public static void DeleteKey(string key) { values.Remove(key); }
         public static void DeleteAll() { values.Clear(); }
-        public static void Save() { }
 
         // Host side: the saved value as text ("" when missing).
         public static string Show(string key)
         {
             object v;
             if (!values.TryGetValue(key, out v)) return "";
-            return v is float f ? f.ToString(CultureInfo.InvariantCulture) : v.ToString();
+            return v.ToString();
         }
     }
 
     public static class Debug
     {
         public static void Log(object message) { Engine.Output("log: " + message); }
-        public static void LogWarning(object message) { Engine.Output("log: " + message); }
-        public static void LogError(object message) { Engine.Output("error: " + message); }
     }
 
     public static class Screen
@@ -96,7 +85,6 @@ namespace UnityEngine
         public static void LoadLevel(string name) { Engine.LoadScene(name); }
         public static void LoadLevel(int index) { Engine.LoadScene(index); }
         public static void OpenURL(string url) { Engine.Output("url: " + url); }
-        public static void Quit() { Engine.Output("log: quit"); }
     }
 
     public static class Resources
