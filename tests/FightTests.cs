@@ -292,6 +292,8 @@ public class FightTests
         Assert.Contains("pos=(0.00, 999.00", p.Show("pauseMenu"));
         p.Do("drag Joystick 100 0", "wait 0.5", "release Joystick");
         Assert.True(X(p, H) > 3);
+        p.Do("tap ButtonPause", "tap b_restart", "wait 0.1");
+        Assert.Equal(1f, Time.timeScale); // the restarted fight runs
         p.Do("tap ButtonPause", "tap b_exit", "wait 0.1");
         Assert.Equal("MainMenu", Application.loadedLevelName);
         p = Story().Do(Die).Do("wait 6", "tap b_restart", "wait 0.1"); // the end screen's restart

@@ -134,7 +134,10 @@ public class MenuTests
     [Fact]
     public void M8_InventorySelectEquipDeleteAndAdd()
     {
-        Play p = Menu("tap b_items", "tap b_additem");
+        Play p = Menu("tap b_items", "tap b_delete", "tap b_upgrade", "wait 0.1");   // nothing selected yet
+        Assert.Equal("1", p.Pref("items"));
+        Gone(p, "upgradePanel(Clone)");
+        p.Do("tap b_additem");
         Assert.Equal("1;2", p.Pref("items"));
         Assert.InRange(int.Parse(p.Pref("2").Split(';')[0]), 10, 24);
         p.Do("tap 2");
@@ -280,7 +283,11 @@ public class MenuTests
         p.Do("tap b_getRewards", "wait 1.6");
         Assert.Equal("1;2", p.Pref("items"));
         Assert.InRange(int.Parse(p.Pref("2").Split(';')[0]), 15, 20);
-        PlayerPrefs.SetInt("dayNum2", 11);
+        PlayerPrefs.SetInt("dayNum2", 10);
+        PlayerPrefs.SetInt("weekDay4", 0);
+        p.Do("load MainMenu", "wait 0.1");
+        Assert.Contains("color=RGBA(1.000, 1.000, 0.000, 1.000)", p.Show("d10"));
+        Assert.Contains("color=RGBA(0.000, 1.000, 0.000, 1.000)", p.Show("d11"));
         PlayerPrefs.SetInt("weekDay4", 0);
         p.Do("load MainMenu", "wait 0.1");
         Assert.Equal("1", p.Pref("dayNum2"));

@@ -409,6 +409,7 @@ namespace UnityEngine
 
         internal static Object Clone(Object original, Vector3? position, Quaternion? rotation, Transform parent)
         {
+            if (!(original is GameObject) && !(original is Component)) return original.Copy();
             GameObject source = original as GameObject ?? ((Component)original).gameObject;
             Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             GameObject copy = CopyTree(source.transform, map);
