@@ -209,6 +209,7 @@ namespace UnityEngine
             int index = scene is int i ? i : scenes.FindIndex(s => s.Key == (string)scene);
             if (index < 0 || index >= scenes.Count) { Output("error: scene '" + scene + "' is not in the build"); return; }
             foreach (GameObject go in roots.ToArray()) if (!go.keptOnLoad) DestroyNow(go);
+            behaviours.RemoveAll(b => b.gameObject.isPrefab); // the last scene's prefabs go with it
             Application.loadedLevel = index;
             Application.loadedLevelName = scenes[index].Key;
             Output("scene: " + scenes[index].Key);
