@@ -71,11 +71,13 @@ public class Host
                     if (button.enabled && button.interactable) button.onClick.Invoke();
                     return;
                 }
-                if (Handler<IPointerDownHandler>(go) != null || Handler<IPointerUpHandler>(go) != null)
+                IPointerDownHandler down = Handler<IPointerDownHandler>(go);
+                IPointerUpHandler up = Handler<IPointerUpHandler>(go);
+                if (down != null || up != null)
                 {
                     PointerEventData data = Pointer(go);
-                    if (Handler<IPointerDownHandler>(go) is IPointerDownHandler down) down.OnPointerDown(data);
-                    if (Handler<IPointerUpHandler>(go) is IPointerUpHandler up) up.OnPointerUp(data);
+                    if (down != null) down.OnPointerDown(data);
+                    if (up != null) up.OnPointerUp(data);
                     return;
                 }
                 Input.mousePosition = Camera.main.WorldToScreenPoint(go.transform.position);

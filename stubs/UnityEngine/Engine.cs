@@ -295,9 +295,15 @@ namespace UnityEngine
 
         static void DisableTree(GameObject go)
         {
-            foreach (Component c in go.components.ToArray())
-                if (c is MonoBehaviour b && b.onEnableSent) { b.onEnableSent = false; Call(b, "OnDisable"); }
+            foreach (Component c in go.components.ToArray()) if (c is MonoBehaviour b) Disable(b);
             foreach (Transform t in go.transform.children.ToArray()) if (t.gameObject.activeSelf) DisableTree(t.gameObject);
+        }
+
+        static void Disable(MonoBehaviour b)
+        {
+            if (!b.onEnableSent) return;
+            b.onEnableSent = false;
+            Call(b, "OnDisable");
         }
 
         internal static void ActiveChanged(GameObject go, bool wasActive)
@@ -312,7 +318,7 @@ namespace UnityEngine
         {
             if (building || b.gameObject.isPrefab || !b.gameObject.activeInHierarchy) return;
             if (b.enabledFlag) Wake(b);
-            else if (b.onEnableSent) { b.onEnableSent = false; Call(b, "OnDisable"); }
+            else Disable(b);
         }
 
         internal static void Destroy(Object obj, float t)
@@ -339,7 +345,7 @@ namespace UnityEngine
                 if (c is Transform) { DestroyNow(c.gameObject); return; }
                 if (c is MonoBehaviour b)
                 {
-                    if (b.onEnableSent) { b.onEnableSent = false; Call(b, "OnDisable"); }
+                    Disable(b);
                     if (b.awoken) Call(b, "OnDestroy");
                     behaviours.Remove(b);
                     invokes.RemoveAll(i => i.target == (object)b);
@@ -402,8 +408,13 @@ namespace UnityEngine
         // The host's contact report: both objects' scripts get OnCollisionEnter2D.
         public static void Contact(GameObject a, GameObject b)
         {
-            foreach (Component c in a.components.ToArray()) if (c is MonoBehaviour m && !m.destroyed && m.enabledFlag) Call(m, "OnCollisionEnter2D", new Collision2D(b), true);
-            foreach (Component c in b.components.ToArray()) if (c is MonoBehaviour m && !m.destroyed && m.enabledFlag) Call(m, "OnCollisionEnter2D", new Collision2D(a), true);
+            Collide(a, b);
+            Collide(b, a);
+        }
+        static void Collide(GameObject go, GameObject other)
+        {
+            foreach (Component c in go.components.ToArray())
+                if (c is MonoBehaviour m && !m.destroyed && m.enabledFlag) Call(m, "OnCollisionEnter2D", new Collision2D(other), true);
         }
 
         // ---- Instantiate ----
