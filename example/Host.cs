@@ -41,7 +41,11 @@ public class Host
             for (int i = 0; i < frames; i++) Engine.Step();
             return;
         }
-        try { Command(cmd, w, line); }
+        try
+        {
+            if (cmd != "load" && cmd != "pref" && cmd != "show") Engine.StartNew();
+            Command(cmd, w, line);
+        }
         catch (Exception e) { Engine.Output("error: " + cmd + ": " + e.Message); }
         Engine.Step();
     }

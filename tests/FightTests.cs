@@ -283,13 +283,15 @@ public class FightTests
     [Fact]
     public void F10_PauseResumesAndLeaves()
     {
-        Play p = Story().Do("tap ButtonPause");
+        Play p = Menu().Do("tap b_play", "tap ButtonPause"); // in the fight's first frame
+        Assert.DoesNotContain(p.Lines, l => l.StartsWith("error:"));
         Assert.Contains("pos=(0.00, 0.00, -10.00)", p.Show("pauseMenu")); // at the camera
         Assert.False(Active(p, "Canvas"));
         p.Do("wait 1");
         Assert.Equal(0f, X(p, H)); // time stands still
         p.Do("tap b_play", "wait 0.1");
         Assert.Contains("pos=(0.00, 999.00", p.Show("pauseMenu"));
+        Assert.True(Active(p, W)); // the equipped weapon
         p.Do("drag Joystick 100 0", "wait 0.5", "release Joystick");
         Assert.True(X(p, H) > 3);
         p.Do("tap ButtonPause", "tap b_restart", "wait 0.1");

@@ -98,6 +98,9 @@ namespace UnityEngine
             Input.EndFrame(fixedStep);
         }
 
+        // The host's input comes in a frame's Update, after the Start of every new behaviour.
+        public static void StartNew() { Live(); }
+
         // Behaviours that get messages now; Start runs before a behaviour's first message.
         static List<MonoBehaviour> Live()
         {
