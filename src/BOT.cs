@@ -202,12 +202,14 @@ public class BOT : MonoBehaviour
         {
             GameObject[] weapons = GameObject.FindGameObjectsWithTag("WeaponFree");
 
-            // Picks a random free weapon, not the nearest. With no free weapons the array is empty
-            // and indexing it throws.
-            targetWeapon = weapons[Random.Range(0, weapons.Length)];
+            // Picks a random free weapon, not the nearest. With no free weapons nothing is picked.
+            if (weapons.Length > 0)
+            {
+                targetWeapon = weapons[Random.Range(0, weapons.Length)];
 
-            // wayPos is the raw offset; the clamps below scale it down to at most 1 per axis.
-            wayPos = targetWeapon.transform.position - transform.position;
+                // wayPos is the raw offset; the clamps below scale it down to at most 1 per axis.
+                wayPos = targetWeapon.transform.position - transform.position;
+            }
         }
     }
 
@@ -371,7 +373,7 @@ public class BOT : MonoBehaviour
     /// </summary>
     void WeaponToTarget()
     {
-        if (GetComponent<Controll>().weapon)
+        if (GetComponent<Controll>().weapon && targetPlayer)
         {
             Vector3 velocity = GetComponent<Controll>().weapon.GetComponent<Rigidbody2D>().velocity;
 

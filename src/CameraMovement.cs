@@ -25,14 +25,14 @@ public class CameraMovement : MonoBehaviour
 
     void LateUpdate()
     {
-        float dist = Vector3.Distance(hero.transform.position + posCorrection, transform.position);
-
-        // Speed scales with distance, so catch-up slows as the camera nears; 3 units away gives
-        // speed 2.
-        speed = dist / 1.5f;
-
         if (hero)
         {
+            float dist = Vector3.Distance(hero.transform.position + posCorrection, transform.position);
+
+            // Speed scales with distance, so catch-up slows as the camera nears; 3 units away gives
+            // speed 2.
+            speed = dist / 1.5f;
+
             transform.position = Vector3.Lerp(transform.position, hero.transform.position + posCorrection, Time.deltaTime * speed);
         }
 

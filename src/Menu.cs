@@ -518,10 +518,13 @@ public class Menu : MonoBehaviour
         if (nameHit == "b_skillLevelUp")
         {
             // Costs 30 + 2 × charLevel gems, so level 5 costs 40.
-            SetGoldGem(0, (30 + PlayerPrefs.GetInt("charLevel") * 2) * -1);
-            GameObject.Find("100.Character").SendMessage("RandomSkill");
-            GameObject.Find("100.Character").SendMessage("UpdateSkillsInfo");
-            GameObject.Find("s_skillUpgrade").GetComponent<AudioSource>().Play();
+            if (PlayerPrefs.GetInt("gem") >= 30 + PlayerPrefs.GetInt("charLevel") * 2)
+            {
+                SetGoldGem(0, (30 + PlayerPrefs.GetInt("charLevel") * 2) * -1);
+                GameObject.Find("100.Character").SendMessage("RandomSkill");
+                GameObject.Find("100.Character").SendMessage("UpdateSkillsInfo");
+                GameObject.Find("s_skillUpgrade").GetComponent<AudioSource>().Play();
+            }
         }
 
         if (nameHit == "b_buyWeap")
@@ -973,7 +976,7 @@ public class Menu : MonoBehaviour
             }
             else
             {
-                sceneNameLoad = "" + UnityEngine.Random.Range(18, 23);
+                sceneNameLoad = "" + UnityEngine.Random.Range(18, 25);
             }
         }
 

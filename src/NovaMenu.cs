@@ -22,7 +22,7 @@ public class NovaMenu : MonoBehaviour
         privacyBtn.SetActive(AdManager.Get().CurrentChannel == ChannelType.ChannelType_Oppo || AdManager.Get().CurrentChannel == ChannelType.ChannelType_Vivo);
 
         // Listeners are added in code, so the buttons need no inspector hookup.
-        privacyBtn.GetComponentInChildren<Button>().onClick.AddListener(delegate {
+        privacyBtn.GetComponentInChildren<Button>(true).onClick.AddListener(delegate {
 
             Privacy();
         });
@@ -31,7 +31,7 @@ public class NovaMenu : MonoBehaviour
 
         moregamesBtn.SetActive(AdManager.Get().CurrentChannel == ChannelType.ChannelType_Oppo);
 
-        moregamesBtn.GetComponentInChildren<Button>().onClick.AddListener(delegate {
+        moregamesBtn.GetComponentInChildren<Button>(true).onClick.AddListener(delegate {
 
             MoreGames();
         });

@@ -84,7 +84,10 @@ public class WeaponMain : MonoBehaviour {
     }
     void StopEffect()
     {
-        hitEffect.transform.parent = null;
+        if (hitEffect != null)
+        {
+            hitEffect.transform.parent = null;
+        }
     }
 
     public void SetPlayer(GameObject pl)

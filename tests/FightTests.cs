@@ -69,7 +69,7 @@ public class FightTests
         p.Do("drag Joystick 0 100", "wait 0.2");
         Assert.True(Num(p.Show(H), "velocity", 2) < 1);
         // A saved skill applies at start: seed 14 levels up maxHp (+10 hp).
-        p = Seed(new Play("wait 1.5"), 14).Do("tap b_items", "tap b_character", "tap b_skillLevelUp", "tap b_story", "tap b_play", "wait 0.1");
+        p = Seed(new Play("wait 1.5"), 14).Do("type InputField2 bigthx888", "tap b_items", "tap b_character", "tap b_skillLevelUp", "tap b_story", "tap b_play", "wait 0.1");
         Assert.Equal(110f, Hp(p, "HERO"));
     }
 

@@ -211,7 +211,9 @@ public class MenuTests
     [Fact]
     public void M12_LevelUpSpendsGemsAndRaisesOneSkill()
     {
-        Play p = Menu("type InputField2 bigthx888", "tap b_items", "tap b_character", "tap b_skillLevelUp");
+        Play p = Menu("tap b_items", "tap b_character", "tap b_skillLevelUp");
+        Assert.Equal("gem=15 charLevel=1", Prefs(p, "gem charLevel"));   // 32 gems needed
+        p.Do("type InputField2 bigthx888", "tap b_skillLevelUp");
         Assert.Equal("gem=333 charLevel=2", Prefs(p, "gem charLevel"));
         Assert.Contains("text=\"2\"", p.Show("t_charLevel"));
         string[] skills = { "maxHp", "stunLess", "speed", "chanceRevive", "regenHp", "critDamage", "lifeSteal" };
