@@ -518,9 +518,10 @@ public class Menu : MonoBehaviour
         if (nameHit == "b_skillLevelUp")
         {
             // Costs 30 + 2 × charLevel gems, so level 5 costs 40.
-            if (PlayerPrefs.GetInt("gem") >= 30 + PlayerPrefs.GetInt("charLevel") * 2)
+            int cost = 30 + PlayerPrefs.GetInt("charLevel") * 2;
+            if (PlayerPrefs.GetInt("gem") >= cost)
             {
-                SetGoldGem(0, (30 + PlayerPrefs.GetInt("charLevel") * 2) * -1);
+                SetGoldGem(0, cost * -1);
                 GameObject.Find("100.Character").SendMessage("RandomSkill");
                 GameObject.Find("100.Character").SendMessage("UpdateSkillsInfo");
                 GameObject.Find("s_skillUpgrade").GetComponent<AudioSource>().Play();
