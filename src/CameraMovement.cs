@@ -67,8 +67,6 @@ public class CameraMovement : MonoBehaviour
 
     void FieldView(float f)
     {
-        float n = view;
-
         view = f;
 
         if (view > 47)

@@ -251,7 +251,7 @@ public class MainConfig : MonoBehaviour
                                         }
                                         // Range excludes upper, so Weapons needs at least 24
                                         // entries; the weapon appears 4.5 units right of HERO.
-                                        GameObject Weapon = GameObject.Instantiate(GameObject.Find("_WeaponCollector").GetComponent<WeaponCollector>().Weapons[UnityEngine.Random.Range(lower, upper)],GameObject.Find("HERO").transform.position + new Vector3(4.5f,0,0),transform.rotation) as GameObject;
+                                        GameObject Weapon = GameObject.Instantiate(GameObject.Find("_WeaponCollector").GetComponent<WeaponCollector>().Weapons[UnityEngine.Random.Range(lower, upper)],GameObject.Find("HERO").transform.position + new Vector3(4.5f,0,0),transform.rotation);
                                         GameObject.Instantiate(GameObject.Find("weaponHere"), Weapon.transform.position, Weapon.transform.rotation);
                                         
                                         
@@ -266,7 +266,7 @@ public class MainConfig : MonoBehaviour
                     }
                     if(hit.collider.name == "b_receiveRevive")
                     {
-                        GameObject.Destroy(hit.collider.transform.transform.gameObject);
+                        GameObject.Destroy(hit.collider.transform.gameObject);
                         AdManager.Get().PlayRewardVideo(() => {
                             
                             GameObject.Find("HERO").GetComponent<Stats>().Revive();
@@ -326,7 +326,7 @@ public class MainConfig : MonoBehaviour
         // in tempWin and shown after the chest is closed.
         if(victoryMainPrefab.name != "Dialog" )
         {
-            victoryMainObj = GameObject.Instantiate (victoryMainPrefab, Camera.main.transform.position, victoryMainPrefab.transform.rotation) as GameObject;
+            victoryMainObj = GameObject.Instantiate (victoryMainPrefab, Camera.main.transform.position, victoryMainPrefab.transform.rotation);
 
 
             victoryMainObj.transform.parent = Camera.main.transform;
@@ -338,11 +338,11 @@ public class MainConfig : MonoBehaviour
             
             victoryMainPrefab.active = true;
             if(victoryMainPrefab.GetComponent<NewWeaponBonus>()){ 
-            victoryMainObj = GameObject.Instantiate (victoryMainPrefab.GetComponent<NewWeaponBonus>().endLevelPref, Camera.main.transform.position, victoryMainPrefab.transform.rotation) as GameObject;
+            victoryMainObj = GameObject.Instantiate (victoryMainPrefab.GetComponent<NewWeaponBonus>().endLevelPref, Camera.main.transform.position, victoryMainPrefab.transform.rotation);
             }
             else
             {
-                victoryMainObj = GameObject.Instantiate (victoryMainPrefab.GetComponent<NewWeaponBonusScroll>().endLevelPref, Camera.main.transform.position, victoryMainPrefab.transform.rotation) as GameObject;
+                victoryMainObj = GameObject.Instantiate (victoryMainPrefab.GetComponent<NewWeaponBonusScroll>().endLevelPref, Camera.main.transform.position, victoryMainPrefab.transform.rotation);
             }
 
 
@@ -400,7 +400,7 @@ public class MainConfig : MonoBehaviour
         gameEnd = true;
 		// Unlike Victory, Canvas is not checked for null here.
 		GameObject.Find ("Canvas").active = false;
-		GameObject victoryMainObj = GameObject.Instantiate (defeatMainPrefab, Camera.main.transform.position, defeatMainPrefab.transform.rotation) as GameObject;
+		GameObject victoryMainObj = GameObject.Instantiate (defeatMainPrefab, Camera.main.transform.position, defeatMainPrefab.transform.rotation);
 		victoryMainObj.transform.parent = Camera.main.transform;
 		victoryMainObj.transform.localPosition = Vector3.zero;
 		victoryMainObj.name = "defeatMainPrefab";

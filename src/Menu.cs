@@ -371,8 +371,7 @@ public class Menu : MonoBehaviour
         {
             PlayerPrefs.SetInt("RateIts", 100);
             Dictionary<string, object> data_result = new Dictionary<string, object>();
-            int rat = 5;
-            data_result.Add("rate_result", rat);
+            data_result.Add("rate_result", 5);
             Application.OpenURL("https://play.google.com/store/apps/details?id=com.example.game");
             Destroy(GameObject.Find("RateItPanel"));
         }
@@ -385,8 +384,7 @@ public class Menu : MonoBehaviour
         if (nameHit == "b_notNow")
         {
             Dictionary<string, object> data_result = new Dictionary<string, object>();
-            int rat = 1;
-            data_result.Add("rate_result", rat);
+            data_result.Add("rate_result", 1);
             Destroy(GameObject.Find("RateItPanel"));
         }
 

@@ -12,7 +12,7 @@ public class rewardRevive : MonoBehaviour {
         Time.timeScale = 0;
         Destroy(GameObject.Find("ButtonPause"));
         Debug.Log("8");
-        SingletonMonoBehaviour<AdManager>.Get().PlayNative();
+        AdManager.Get().PlayNative();
     }
 
     // Update is called once per frame

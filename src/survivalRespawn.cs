@@ -43,7 +43,7 @@ public class survivalRespawn : MonoBehaviour {
         {
             // Picks the spawn point from the hero's side of the arena so bots appear away from it.
             CheckHeroPos();
-            GameObject s = Instantiate(botPrefab, resp.transform.position, botPrefab.transform.rotation);
+            Instantiate(botPrefab, resp.transform.position, botPrefab.transform.rotation);
             needResp = false;
         }
         oldDeath = death;

@@ -28,7 +28,7 @@ public class victoryMainPrefab : MonoBehaviour {
 	}
     void PlayAd()
     {
-        SingletonMonoBehaviour<AdManager>.Get().PlayNative();
+        AdManager.Get().PlayNative();
         Debug.Log("1");
     }
 
