@@ -341,14 +341,14 @@ public class BOT : MonoBehaviour
 
         if (action == 0)
         {
-            float isNull = 0.1f;
+            float extraRange = 0.1f;
 
             if(rndDropHit == 0)
             {
-                isNull = 12f;
+                extraRange = 12f;
             }
 
-            if (distance < 15 + isNull)
+            if (distance < 15 + extraRange)
             {
                 WeaponToTarget();
 

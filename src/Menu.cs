@@ -23,7 +23,7 @@ public class Menu : MonoBehaviour
     GameObject bg_buttonMain;
     GameObject weapSelect;
 
-    int storeModeNum;
+    int storyModeNum;
 
 
     private void Awake()
@@ -939,27 +939,27 @@ public class Menu : MonoBehaviour
     {
         string showBtn = "";
         // Wraps the index around the range 0–2 in both directions.
-        storeModeNum += num;
-        if (storeModeNum > 2)
+        storyModeNum += num;
+        if (storyModeNum > 2)
         {
-            storeModeNum = 0;
+            storyModeNum = 0;
         }
-        if (storeModeNum < 0)
+        if (storyModeNum < 0)
         {
-            storeModeNum = 2;
+            storyModeNum = 2;
         }
 
-        if (storeModeNum == 0)
+        if (storyModeNum == 0)
         {
             GameObject.Find("storyView").transform.localPosition = new Vector3(0, 0, 0);
             showBtn = "bb_story";
         }
-        if (storeModeNum == 1)
+        if (storyModeNum == 1)
         {
             GameObject.Find("storyView").transform.localPosition = new Vector3(0, -200, 0);
             showBtn = "bb_survival";
         }
-        if (storeModeNum == 2)
+        if (storyModeNum == 2)
         {
             // Training sits at -100 and survival at -200, so the story view offsets are not in
             // index order.

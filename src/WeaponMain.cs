@@ -42,7 +42,7 @@ public class WeaponMain : MonoBehaviour {
         critDamage += 1.5f;
         // Falls back to this object's own sprite when no "weap2" child precedes "Smoke" in child
         // order.
-        GameObject Canvas = gameObject;
+        GameObject spriteSource = gameObject;
         foreach (Transform t in transform)
         {
             if (t.name == "freeWeapon")
@@ -55,11 +55,11 @@ public class WeaponMain : MonoBehaviour {
             }
             if (t.name == "weap2")
             {
-                Canvas = t.gameObject;
+                spriteSource = t.gameObject;
             }
             if (t.name == "Smoke")
             {
-                t.GetComponent<ParticleSystemRenderer>().material.mainTexture = Canvas.GetComponent<SpriteRenderer>().sprite.texture;
+                t.GetComponent<ParticleSystemRenderer>().material.mainTexture = spriteSource.GetComponent<SpriteRenderer>().sprite.texture;
             }
         }
         // Detaches the hit effect so it stays hidden until a collision reparents it.
