@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// The fight jobs F1..F15, played from the menu as a player would: taps, joystick drags, `hit` for
+// The fights, played from the menu as a player would: taps, joystick drags, `hit` for
 // the contacts the physics reports and `push` for a weapon's swing. Seeds fix the random draws.
 public class FightTests
 {
@@ -26,7 +26,7 @@ public class FightTests
     static int Int(Play p, string key) { return int.Parse("0" + p.Pref(key)); }
 
     [Fact]
-    public void F1_SetUpCountsTheFightAndStartsIt()
+    public void SetUpCountsTheFightAndStartsIt()
     {
         Play p = Menu().Do("tap b_play");
         Assert.False(Active(p, "Joystick")); // off until startFight
@@ -41,7 +41,7 @@ public class FightTests
     }
 
     [Fact]
-    public void F1_FiveFighterArenaIsWonAfterFourKills()
+    public void FiveFighterArenaIsWonAfterFourKills()
     {
         Play p = Menu().Do("tap b_online", "tap b_5players", "tap b_playMultiplayer", "wait 0.1").Do(Spare);
         for (int i = 1; i <= 4; i++)
@@ -53,7 +53,7 @@ public class FightTests
     }
 
     [Fact]
-    public void F2_JoystickMovesTheHeroWithinItsLimits()
+    public void JoystickMovesTheHeroWithinItsLimits()
     {
         Play p = Story().Do("drag Joystick 100 0", "wait 0.5");
         Assert.Equal(7.69f, Num(p.Show(H), "velocity"), 1); // speed 40 x 0.02 x 10, less drag
@@ -74,7 +74,7 @@ public class FightTests
     }
 
     [Fact]
-    public void F2_ReleaseButtonDropsTheEquippedWeapon()
+    public void ReleaseButtonDropsTheEquippedWeapon()
     {
         Play p = Story();
         Assert.Contains("tag=Weapon ", p.Show(W)); // the saved item's weapon, jointed
@@ -89,7 +89,7 @@ public class FightTests
     }
 
     [Fact]
-    public void F3_FreeWeaponIsTakenByTouchButNotBackWithinTwoSeconds()
+    public void FreeWeaponIsTakenByTouchButNotBackWithinTwoSeconds()
     {
         Play p = Story();
         Assert.Contains("tag=WeaponFree", p.Show("weapon20"));
@@ -106,7 +106,7 @@ public class FightTests
     }
 
     [Fact]
-    public void F4_StrikeDealsSpeedScaledDamageAndKnocksBack()
+    public void StrikeDealsSpeedScaledDamageAndKnocksBack()
     {
         Play p = Story().Do("push weapon1(Clone) 30 0", "hit weapon1(Clone) BOT1/_BodyMain");
         Assert.Contains("text=\"22\"", p.Show("dmgText(Clone)")); // 30 / 10 x 11 x 0.7, less drag
@@ -124,7 +124,7 @@ public class FightTests
     }
 
     [Fact]
-    public void F4_FireWeaponShowsItsAuraAndBurns()
+    public void FireWeaponShowsItsAuraAndBurns()
     {
         Play p = Seed(Menu().Do("type InputField2 levelup20"), 4); // winCoef 10: tuned bot weapons
         p.Do("tap b_playMultiplayer", "wait 0.1", "hit BOT1/_BodyMain weapon19(Clone)", "wait 1.1");
@@ -137,7 +137,7 @@ public class FightTests
     }
 
     [Fact]
-    public void F5_HitsHurtAndStunAndTheHpBarFollows()
+    public void HitsHurtAndStunAndTheHpBarFollows()
     {
         Play p = Story().Do("push weapon2 30 0", "hit weapon2 HERO/_BodyMain");
         Assert.InRange(Hp(p, "HERO"), 75f, 76f); // 30 / 10 x 12 x 0.7
@@ -149,7 +149,7 @@ public class FightTests
     }
 
     [Fact]
-    public void F5_DeathRagdollsTheBotAndEndsTheFightForTheHero()
+    public void DeathRagdollsTheBotAndEndsTheFightForTheHero()
     {
         Play p = Story().Do(Kill);
         Assert.Contains("missing", p.Show(B));
@@ -163,7 +163,7 @@ public class FightTests
     }
 
     [Fact]
-    public void F5_ReviveChanceAndRegeneration()
+    public void ReviveChanceAndRegeneration()
     {
         Play p = Seed(Menu().Do(ToStory), 9).Do("tap b_play", "wait 0.1", "push weapon1(Clone) 300 0", "hit weapon1(Clone) BOT1/_BodyMain");
         Assert.Equal(Num(p.Show("BOT1"), "maxHp"), Hp(p, "BOT1")); // a lethal hit, revived in full
@@ -179,7 +179,7 @@ public class FightTests
     }
 
     [Fact]
-    public void F6_BotsMoveSeekWeaponsThrowAndAreMarked()
+    public void BotsMoveSeekWeaponsThrowAndAreMarked()
     {
         Play p = Menu().Do("tap b_online", "tap b_5noweapon", "tap b_playMultiplayer", "wait 0.1"); // 2multiplayer5nw
         Vector3 w = GameObject.Find("weapon22").transform.position;
@@ -199,7 +199,7 @@ public class FightTests
     }
 
     [Fact]
-    public void F7_BotsAreTunedByMode()
+    public void BotsAreTunedByMode()
     {
         Play p = Menu().Do("tap b_playMultiplayer", "wait 0.1"); // winCoef 0: weapon 1 at the bot's feet
         string w = p.Show(W);
@@ -216,7 +216,7 @@ public class FightTests
     }
 
     [Fact]
-    public void F8_StoryVictoryOpensTheBonusChestThenStagesTheEndScreen()
+    public void StoryVictoryOpensTheBonusChestThenStagesTheEndScreen()
     {
         Play p = Story().Do(Kill);
         Assert.Equal("2", p.Pref("StoryLevel"));
@@ -243,7 +243,7 @@ public class FightTests
     }
 
     [Fact]
-    public void F8_MultiplayerVictoryAddsWinsRankAndWinCoef()
+    public void MultiplayerVictoryAddsWinsRankAndWinCoef()
     {
         Play p = Menu().Do("tap b_playMultiplayer", "wait 0.1").Do(Spare).Do("push weapon20 200 0", "hit weapon20 BOT1/_BodyMain");
         Assert.True(Active(p, "victoryMainPrefab"));
@@ -254,7 +254,7 @@ public class FightTests
     }
 
     [Fact]
-    public void F9_DefeatPaysByMode()
+    public void DefeatPaysByMode()
     {
         Play p = Story().Do(Die);
         Assert.InRange(Int(p, "gold"), 2275, 2550); // story: 500 + 50 x level, rolled down to half
@@ -281,7 +281,7 @@ public class FightTests
     }
 
     [Fact]
-    public void F10_PauseResumesAndLeaves()
+    public void PauseResumesAndLeaves()
     {
         Play p = Menu().Do("tap b_play", "tap ButtonPause"); // in the fight's first frame
         Assert.DoesNotContain(p.Lines, l => l.StartsWith("error:"));
@@ -305,7 +305,7 @@ public class FightTests
     }
 
     [Fact]
-    public void F11_ReceiveTwicePaysAgainAfterTheVideo()
+    public void ReceiveTwicePaysAgainAfterTheVideo()
     {
         Play p = Story().Do(Die).Do("wait 6", "tap b_receive2");
         int gold = Int(p, "gold"), got = (int)Num(p.Show("Main Camera/defeatMainPrefab/GetResourcesPlayMode/r_gold"), "text");
@@ -323,7 +323,7 @@ public class FightTests
     }
 
     [Fact]
-    public void F11_WeaponOfferEveryFourthStoryFight()
+    public void WeaponOfferEveryFourthStoryFight()
     {
         Play p = SixthStoryFight(); // DoWeapRew starts at -2
         Assert.Contains("pos=(0.00, 0.00, -10.00)", p.Show("rewardWeapon")); // shown, game paused
@@ -339,7 +339,7 @@ public class FightTests
     }
 
     [Fact]
-    public void F11_ReviveOfferWhenTheOpponentIsWeak()
+    public void ReviveOfferWhenTheOpponentIsWeak()
     {
         string[] nearDeath = { "push weapon1(Clone) 80 0", "hit weapon1(Clone) BOT1/_BodyMain", "wait 0.6", Die[0], Die[1] };
         Play p = Story().Do(nearDeath); // BOT1 is left with 8 hp, below 1 x 2 + 15
@@ -356,7 +356,7 @@ public class FightTests
     }
 
     [Fact]
-    public void F12_SurvivalSpawnsAwayFromTheHeroAndCounts()
+    public void SurvivalSpawnsAwayFromTheHeroAndCounts()
     {
         Play p = Menu().Do("tap b_arrowRight", "tap b_play", "wait 0.1");
         Assert.True(X(p, "BOT(Clone)/_BodyMain") < -15); // resp1, left
@@ -380,7 +380,7 @@ public class FightTests
     }
 
     [Fact]
-    public void F13_TutorialDropMakesTheWeaponItsOwnPlayer()
+    public void TutorialDropMakesTheWeaponItsOwnPlayer()
     {
         Play p = WinStory(Story(), 1).Do("tap releaseButton", "wait 2.1");
         Assert.Equal("2", Application.loadedLevelName);
@@ -391,7 +391,7 @@ public class FightTests
     }
 
     [Fact]
-    public void F14_ScrollChestGivesOneScroll()
+    public void ScrollChestGivesOneScroll()
     {
         Play p = WinStory(WinStory(Story(), 1), 2).Do(Kill).Do("wait 1");
         Assert.Equal("3", Application.loadedLevelName);
@@ -407,7 +407,7 @@ public class FightTests
     }
 
     [Fact]
-    public void F15_CameraAndScreenEffects()
+    public void CameraAndScreenEffects()
     {
         Play p = Story();
         Assert.Contains("text=\"关卡 1\"", p.Show("Main Camera/levelText/texts"));

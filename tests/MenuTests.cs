@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The main menu jobs M1..M19 of JOBS.md, played through the host's MainMenu scene.
+// The main menu, played through the host's MainMenu scene.
 public class MenuTests
 {
     const string Shop = "Menu/shop/ShopMenu/", Achi = "Menu/achievements/achi";
@@ -18,7 +18,7 @@ public class MenuTests
     static void NoErrors(Play p) { Assert.DoesNotContain(p.Lines, l => l.StartsWith("error")); }
 
     [Fact]
-    public void M1_FirstLaunchSavesTheProfileAndALaterLaunchKeepsIt()
+    public void FirstLaunchSavesTheProfileAndALaterLaunchKeepsIt()
     {
         Play p = Menu();
         Assert.Matches(@"^Player \d{4}$", p.Pref("Name"));
@@ -33,7 +33,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M2_StartShowsTheLabelsAndOneTilePerItem()
+    public void StartShowsTheLabelsAndOneTilePerItem()
     {
         Play p = Menu("tap b_items");
         foreach (string l in new[] { "t_gold text=\"2000\"", "t_gem text=\"15\"", "t_numChapter text=\"1\"", "t_rankPlace text=\"99\"", "t_wins text=\"0\"", "t_lose text=\"0\"", "t_survDeath text=\"0\"" })
@@ -50,7 +50,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M3_TypingANameSavesItAndAnEmptyFieldKeepsIt()
+    public void TypingANameSavesItAndAnEmptyFieldKeepsIt()
     {
         Play p = Menu("tap b_online", "type InputField Bob");
         Assert.Equal("Bob", p.Pref("Name"));
@@ -59,7 +59,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M4_PromoCodes()
+    public void PromoCodes()
     {
         Play p = Menu("tap b_info", "type InputField2 levelup20");
         Assert.Contains("text=\"CORRECT! RESTART GAME!\"", p.Show("InputField2"));
@@ -75,7 +75,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M5_ScreensAndTabsMoveTheMenu()
+    public void ScreensAndTabsMoveTheMenu()
     {
         Play p = Menu("send AdManager GetChannel 3", "tap b_shop");
         At(p, "Menu", "-100.00, 0.00");
@@ -100,7 +100,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M6_StoryPickerAndPlayLoadTheirScenes()
+    public void StoryPickerAndPlayLoadTheirScenes()
     {
         Play p = Menu("tap b_arrowRight");
         At(p, "storyView", "0.00, -200.00");
@@ -117,7 +117,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M7_MultiplayerModeIsSavedAndItsMarkerRestored()
+    public void MultiplayerModeIsSavedAndItsMarkerRestored()
     {
         Play p = Menu("tap b_online", "tap b_5players");
         Assert.Equal("multiplayer5", p.Pref("MultiplayerMode"));
@@ -132,7 +132,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M8_InventorySelectEquipDeleteAndAdd()
+    public void InventorySelectEquipDeleteAndAdd()
     {
         Play p = Menu("tap b_items", "tap b_delete", "tap b_upgrade", "wait 0.1");   // nothing selected yet
         Assert.Equal("1", p.Pref("items"));
@@ -158,7 +158,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M9_UpgradeSpendsRunesAndGoldOnlyWhenPaid()
+    public void UpgradeSpendsRunesAndGoldOnlyWhenPaid()
     {
         Play p = Menu("tap b_items", "tap 1", "tap b_upgrade", "wait 0.1", "tap rune_fire", "tap bb_upgrade");
         Assert.Contains("text=\"0/2\"", p.Show("t_fireRune"));
@@ -175,7 +175,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M10_SpinCostsTwelveGemsAndPaysAPrize()
+    public void SpinCostsTwelveGemsAndPaysAPrize()
     {
         Play p = Menu("tap b_spinMenu", "tap b_spin");
         Assert.Equal("3", p.Pref("gem"));
@@ -187,7 +187,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M10_SpinWithTooFewGemsOpensTheResourcesShopAndAFreeSpinIsFree()
+    public void SpinWithTooFewGemsOpensTheResourcesShopAndAFreeSpinIsFree()
     {
         Play p = Menu("tap b_spinMenu", "tap b_spin", "tap b_spin");
         Assert.Equal("3", p.Pref("gem"));
@@ -200,7 +200,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M11_AchievementPaysOnceWhenItsGoalIsReached()
+    public void AchievementPaysOnceWhenItsGoalIsReached()
     {
         Play p = Menu("tap b_achievements", "tap " + Achi + "StoryLevel/b_achi");
         Assert.Equal("15", p.Pref("gem"));
@@ -209,7 +209,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M12_LevelUpSpendsGemsAndRaisesOneSkill()
+    public void LevelUpSpendsGemsAndRaisesOneSkill()
     {
         Play p = Menu("tap b_items", "tap b_character", "tap b_skillLevelUp");
         Assert.Equal("gem=15 charLevel=1", Prefs(p, "gem charLevel"));   // 32 gems needed
@@ -222,7 +222,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M13_ShopWeaponIsBoughtOnlyWhenPaid()
+    public void ShopWeaponIsBoughtOnlyWhenPaid()
     {
         Play p = Menu("tap b_shop", "tap " + Shop + "offerDay/weapon21/b_buyWeap");
         Assert.Equal("gem=15 items=1", Prefs(p, "gem items"));
@@ -231,7 +231,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M14_ShopChestsPayByType()
+    public void ShopChestsPayByType()
     {
         Play p = Menu("tap b_shop", "tap b_resources", "tap " + Shop + "resources/chest1/b_shopItem", "wait 0.1");
         Gone(p, "ChestOpen(Clone)");   // 2500 gold: too dear
@@ -254,7 +254,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M15_CalendarShowsOnceADayAndPaysTheDailyReward()
+    public void CalendarShowsOnceADayAndPaysTheDailyReward()
     {
         Play p = Menu("load MainMenu", "wait 0.1");
         At(p, "WeekReward", "0.00, 0.00");
@@ -274,7 +274,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M15_DayFiveOpensABonusWeaponChestAndDayElevenWraps()
+    public void DayFiveOpensABonusWeaponChestAndDayElevenWraps()
     {
         Play p = Menu();
         PlayerPrefs.SetInt("dayNum2", 4);
@@ -296,7 +296,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M16_SoundButtonTogglesTheVolume()
+    public void SoundButtonTogglesTheVolume()
     {
         Play p = Menu("tap b_sound");
         Assert.Equal(0, AudioListener.volume);
@@ -307,7 +307,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M17_RateItPolicyAndInstagram()
+    public void RateItPolicyAndInstagram()
     {
         Play p = Menu("tap b_rateIt", "wait 0.1");
         Assert.Equal("100", p.Pref("RateIts"));
@@ -328,7 +328,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M18_ChannelButtonsAndThePrivacyPanel()
+    public void ChannelButtonsAndThePrivacyPanel()
     {
         Play p = Menu();
         Assert.Contains("active=true", p.Show("contactus"));
@@ -352,7 +352,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M19_CloseButtonsCloseTheirPanels()
+    public void CloseButtonsCloseTheirPanels()
     {
         Play p = Menu("load MainMenu", "wait 0.1", "tap b_getRewards", "wait 0.1", "tap DailyReward/b_destroyParent2", "wait 0.1");
         Gone(p, "DailyReward");
