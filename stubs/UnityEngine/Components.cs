@@ -11,10 +11,7 @@ namespace UnityEngine
         public Vector2 velocity;
         public float drag;
         public float mass = 1;
-        public bool isKinematic;
-        public Vector2 position { get { return transform.position; } set { transform.position = new Vector3(value.x, value.y, transform.position.z); } }
 
-        public void AddForce(Vector2 force) { AddForce(force, ForceMode2D.Force); }
         public void AddForce(Vector2 force, ForceMode2D mode)
         {
             float m = mass > 0 ? mass : 1;
@@ -149,7 +146,6 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public bool orthographic = true;
         public float orthographicSize = 5;
 
         public static Camera main

@@ -125,7 +125,7 @@ namespace UnityEngine
             foreach (GameObject go in SceneObjects(false))
             {
                 Rigidbody2D rb = go.GetComponent<Rigidbody2D>();
-                if (rb == null || rb.isKinematic) continue;
+                if (rb == null) continue;
                 rb.velocity = rb.velocity * (1f / (1f + dt * rb.drag));
                 go.transform.position += (Vector3)(rb.velocity * dt);
             }
