@@ -23,7 +23,6 @@ public class FightTests
     static float Hp(Play p, string name) { return Num(p.Show(name), "hp"); }
     static float X(Play p, string name) { return Num(p.Show(name), "pos"); }
     static bool Active(Play p, string name) { return p.Show(name).Contains("active=true"); }
-    static int Int(Play p, string key) { return int.Parse("0" + p.Pref(key)); }
 
     [Fact]
     public void SetUpCountsTheFightAndStartsIt()
@@ -220,7 +219,7 @@ public class FightTests
     {
         Play p = Story().Do(Kill);
         Assert.Equal("2", p.Pref("StoryLevel"));
-        Assert.True(Int(p, "gold") > 2000); // story rewards
+        Assert.True(p.Int("gold") > 2000); // story rewards
         Assert.False(Active(p, "victoryMainPrefab")); // built hidden behind the chest
         p.Do("wait 1.6");
         Assert.Equal("2", p.Pref("lastItem"));
@@ -248,21 +247,21 @@ public class FightTests
         Play p = Menu().Do("tap b_playMultiplayer", "wait 0.1").Do(Spare).Do("push weapon20 200 0", "hit weapon20 BOT1/_BodyMain");
         Assert.True(Active(p, "victoryMainPrefab"));
         Assert.Equal("1", p.Pref("wins"));
-        Assert.InRange(Int(p, "rank"), 108, 120);
+        Assert.InRange(p.Int("rank"), 108, 120);
         Assert.Equal("1", p.Pref("winCoef"));
-        Assert.True(Int(p, "gold") >= 2400);
+        Assert.True(p.Int("gold") >= 2400);
     }
 
     [Fact]
     public void DefeatPaysByMode()
     {
         Play p = Story().Do(Die);
-        Assert.InRange(Int(p, "gold"), 2275, 2550); // story: 500 + 50 x level, rolled down to half
+        Assert.InRange(p.Int("gold"), 2275, 2550); // story: 500 + 50 x level, rolled down to half
         Assert.Equal("1", p.Pref("StoryLevel"));
         p = Menu().Do("tap b_playMultiplayer", "wait 0.1", "hit BOT1/_BodyMain weapon1(Clone)", "wait 0.5",
             "push weapon1(Clone) 200 0", "hit weapon1(Clone) HERO/_BodyMain"); // the bot's weapon1 comes first
         Assert.Equal("1", p.Pref("lose"));
-        Assert.Equal(0, Int(p, "winCoef")); // not below 0
+        Assert.Equal(0, p.Int("winCoef")); // not below 0
         p.Do("wait 6.5", "tap b_exit", "wait 0.1", "tap b_playMultiplayer", "wait 0.1").Do(Spare)
             .Do("push weapon20 200 0", "hit weapon20 BOT1/_BodyMain", "wait 6.5", "tap b_exit", "wait 0.1");
         Assert.Equal("1", p.Pref("winCoef"));
@@ -277,7 +276,7 @@ public class FightTests
             "push weapon1(Clone) 200 0", "hit weapon1(Clone) HERO/_BodyMain");
         Assert.True(Active(p, "defeatMainPrefab"));
         Assert.Equal("2", p.Pref("SurvDeath"));
-        Assert.InRange(Int(p, "gold"), 2450, 2900); // 500 + 200 a kill, rolled down to half
+        Assert.InRange(p.Int("gold"), 2450, 2900); // 500 + 200 a kill, rolled down to half
     }
 
     [Fact]
@@ -308,10 +307,10 @@ public class FightTests
     public void ReceiveTwicePaysAgainAfterTheVideo()
     {
         Play p = Story().Do(Die).Do("wait 6", "tap b_receive2");
-        int gold = Int(p, "gold"), got = (int)Num(p.Show("Main Camera/defeatMainPrefab/GetResourcesPlayMode/r_gold"), "text");
-        Assert.Equal(gold, Int(p, "gold")); // nothing until the video has played
+        int gold = p.Int("gold"), got = (int)Num(p.Show("Main Camera/defeatMainPrefab/GetResourcesPlayMode/r_gold"), "text");
+        Assert.Equal(gold, p.Int("gold")); // nothing until the video has played
         p.Do("send AdManager OnRewardVideoPlayed");
-        Assert.Equal(gold + 2 * got, Int(p, "gold"));
+        Assert.Equal(gold + 2 * got, p.Int("gold"));
         Assert.Contains("missing", p.Show("b_receive2"));
     }
 

@@ -11,7 +11,6 @@ public class MenuTests
     // The first launch: the menu one second after the splash.
     static Play Menu(params string[] commands) { return new Play("wait 1.5").Do(commands); }
     static string Prefs(Play p, string keys) { return string.Join(" ", keys.Split(' ').Select(k => k + "=" + p.Pref(k))); }
-    static int Int(Play p, string key) { string v = p.Pref(key); return v == "" ? 0 : int.Parse(v); }
     static void At(Play p, string name, string xy) { Assert.Contains("pos=(" + xy + ", 0.00)", p.Show(name)); }
     static void Gone(Play p, string name) { Assert.Equal(name + " missing", p.Show(name)); }
     static string Scene(Play p) { return p.Lines.Last(l => l.StartsWith("scene")); }
@@ -182,7 +181,7 @@ public class MenuTests
         p.Do("wait 3.2");
         Assert.StartsWith("prize(Clone) active=true", p.Show("prize(Clone)"));
         string[] keys = { "gold", "gem", "fireRune", "starRune", "sunRune", "lightningRune", "waterRune", "scrollUpgrade", "wood" };
-        Assert.NotEqual(2003, keys.Sum(k => Int(p, k)));
+        Assert.NotEqual(2003, keys.Sum(k => p.Int(k)));
         Assert.Contains("text=\"" + p.Pref("gem") + "\"", p.Show("t_gem"));
     }
 
@@ -217,7 +216,7 @@ public class MenuTests
         Assert.Equal("gem=333 charLevel=2", Prefs(p, "gem charLevel"));
         Assert.Contains("text=\"2\"", p.Show("t_charLevel"));
         string[] skills = { "maxHp", "stunLess", "speed", "chanceRevive", "regenHp", "critDamage", "lifeSteal" };
-        Assert.Equal(1, skills.Sum(s => Int(p, s)));
+        Assert.Equal(1, skills.Sum(s => p.Int(s)));
         Assert.Equal(1, skills.Count(s => p.Show("t_" + s).Contains("text=\"1\"")));
     }
 
@@ -237,10 +236,10 @@ public class MenuTests
         Gone(p, "ChestOpen(Clone)");   // 2500 gold: too dear
         p.Do("type InputField2 bigthx888", "tap " + Shop + "resources/chest1/b_shopItem", "wait 1.6");
         Assert.Equal("69500", p.Pref("gold"));
-        Assert.InRange(Int(p, "wood"), 542, 585);
+        Assert.InRange(p.Int("wood"), 542, 585);
         Assert.Contains("text=\"" + p.Pref("wood") + "\"", p.Show("t_wood"));
         p.Do("tap b_destroyParent2", "tap " + Shop + "resources/chest2/b_shopItem", "wait 1.6");
-        Assert.InRange(Int(p, "fireRune"), 2, 5);
+        Assert.InRange(p.Int("fireRune"), 2, 5);
         p.Do("tap b_destroyParent2", "tap " + Shop + "resources/chest3/b_shopItem", "wait 1.6");
         Assert.Equal("405", p.Pref("gem"));
         p.Do("tap b_destroyParent2", "tap b_other", "tap " + Shop + "other/chest4/b_shopItem", "wait 1.6");
@@ -262,7 +261,7 @@ public class MenuTests
         Assert.Equal("1", p.Pref("dayNum2"));
         p.Do("tap b_getRewards", "wait 0.1");
         Assert.Equal("40", p.Pref("gem"));
-        Assert.InRange(Int(p, "gold"), 6000, 10000);
+        Assert.InRange(p.Int("gold"), 6000, 10000);
         Assert.Contains("text=\"40\"", p.Show("t_gem"));
         p.Do("tap b_receive2dailyRew", "send AdManager OnRewardVideoPlayed", "wait 0.1");
         Assert.True(p.Printed("activity: PlayRewardVideo(true)"));

@@ -29,6 +29,7 @@ public class Play
     // The line that a `pref` or `show` command printed last for that name.
     public string Last(string prefix) { return Lines.LastOrDefault(l => l.StartsWith(prefix)); }
     public string Pref(string key) { Do("pref " + key); return Last(key + "=").Substring(key.Length + 1); }
+    public int Int(string key) { string v = Pref(key); return v == "" ? 0 : int.Parse(v); }
     public string Show(string name) { Do("show " + name); return Last(name + " "); }
     public bool Printed(string text) { return Lines.Any(l => l.Contains(text)); }
 }
