@@ -2,7 +2,7 @@ using CnControls;
 using UnityEngine;
 using Xunit;
 
-// A1, A2 (the ad and activity bridge) and L1..L4 (library pieces).
+// The ad and activity bridge, and the library pieces (singletons, CN Controls).
 public class BridgeTests
 {
     const string Banner = "activity: PlayBanner()";
